@@ -92,6 +92,7 @@ public static class Levels {
 		hud.widthModifier = 4;
 		hud.heightModifier = 8;
 		hud.xPosition = 4;
+		hud.yPosition = 2;
 
 		// A police car beside the road: keeps going, holds its lane, flashes its lights, measures its mesh.
 		var police = Make("police", 8, 0.15f, 20);

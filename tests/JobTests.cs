@@ -72,12 +72,17 @@ public class JobTests {
 		Assert.Equal(Mathf.RoundToInt(speed) + " km/h", car.speedCounter.text);
 		Assert.Equal(Mathf.RoundToInt(points) + " pts", car.ptsCounter.text);
 		Assert.Equal(car.speed / 5, car.rigidbody.velocity.z, 0.1);
-		Assert.NotEqual(Quaternion.identity, Find("rearLeftWheel").transform.localRotation);
+		foreach (var wheel in new[] { "frontRightWheel", "frontLeftWheel", "rearRightWheel", "rearLeftWheel" })
+			Assert.NotEqual(Quaternion.identity, Find(wheel).transform.localRotation);
 		Run(30, "d");
 		Assert.Equal(0.2f, car.direction);
+		Assert.Equal(0.2f, car.anim.GetFloat("direction"));
+		Assert.Equal(0.3f, car.anim.GetLayerWeight(1), 0.001);
 		Assert.True(car.rigidbody.velocity.x > 3);
 		Assert.InRange(car.chasis.transform.localEulerAngles.z, 3, 4);
+		Assert.InRange(car.target.eulerAngles.y, 2, 3);
 		Assert.Equal(15, Find("frontRightTurn").transform.eulerAngles.y, 0.01);
+		Assert.Equal(15, Find("frontLeftTurn").transform.eulerAngles.y, 0.01);
 		Input.acceleration = new Vector3(-1, 0, 0);
 		Run(1);
 		Assert.Equal(-0.2f, car.direction);
@@ -251,13 +256,13 @@ public class JobTests {
 		Assert.Equal(230 / 4.31f, right.motorTorque);
 		Assert.Equal(30, right.steerAngle);
 		Assert.Equal(new Vector3(0, -0.75f, 0.25f), control.rigidbody.centerOfMass);
-		control.rigidbody.velocity = new Vector3(0, 0, 15);
+		control.rigidbody.velocity = new Vector3(0, 0, 12);
 		Run(2, "s", "a");
 		Assert.Equal(-230 / 4.31f, left.motorTorque);
 		Assert.Equal(-10, left.steerAngle);
-		Assert.Equal("34 MPH", Find("mph").GetComponent<GUIText>().text);
+		Assert.Equal("27 MPH", Find("mph").GetComponent<GUIText>().text);
 		Assert.Equal(0.55f, control.engineAudio.volume, 0.001);
-		Assert.Equal(Mathf.Lerp(0.4f, 1.5f, 0.75f), control.engineAudio.pitch, 0.001);
+		Assert.Equal(Mathf.Lerp(0.4f, 1.5f, 0.6f), control.engineAudio.pitch, 0.001);
 		left.rpm = right.rpm = 1000;
 		Run(1);
 		Assert.Equal(1, control.CurrentGear);
@@ -284,9 +289,10 @@ public class JobTests {
 		Assert.Equal(0.4f, wheel.position.y, 0.001);
 		Find("wheelCar").transform.position = new Vector3(40, 0.5f, 0);
 		collider.rpm = 60;
-		Run(5);
+		Run(5, "d");
 		Assert.Equal(0.3f, wheel.position.y, 0.001);
 		Assert.Equal(360 * 0.02f * 4, wheel.rotation.eulerAngles.x, 0.01);
+		Assert.Equal(30, wheel.rotation.eulerAngles.y, 0.01);
 		collider.groundHit.sidewaysSlip = 2;
 		Run(1);
 		collider.groundHit.sidewaysSlip = 0;
@@ -320,7 +326,7 @@ public class JobTests {
 		var hud = Find("hud").transform;
 		Run(1);
 		Assert.Equal(new Vector3(320, 90, 1), hud.localScale);
-		Assert.Equal(new Vector3(960, 0, 30), hud.localPosition);
+		Assert.Equal(new Vector3(960, 360, 30), hud.localPosition);
 		Screen.SetResolution(1920, 1080, true);
 		Run(1);
 		Screen.SetResolution(1280, 720, true);
