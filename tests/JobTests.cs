@@ -29,6 +29,7 @@ public class JobTests {
 	static GameObject Find(string name) => Engine.scene.Last(g => g.name == name);
 	static T Get<T>(string name) where T : Component => Find(name).GetComponent<T>();
 	static CarController Player => Get<CarController>("player");
+	static float Tilt(CarController car) => (car.chasis.transform.localEulerAngles.x + 180) % 360 - 180;
 
 	// A traffic car from the spawner's own prefabs, put where the test needs it.
 	static carscript Traffic(float x, float z, float scaleY = 1) {
@@ -68,6 +69,7 @@ public class JobTests {
 		float speed = car.speed, points = car.points;
 		Run(1);
 		Assert.InRange(speed, 80, 100);
+		Assert.True(points > 100);
 		Assert.Equal(3, car.gear);
 		Assert.Equal(Mathf.RoundToInt(speed) + " km/h", car.speedCounter.text);
 		Assert.Equal(Mathf.RoundToInt(points) + " pts", car.ptsCounter.text);
@@ -80,30 +82,42 @@ public class JobTests {
 		Assert.Equal(0.3f, car.anim.GetLayerWeight(1), 0.001);
 		Assert.True(car.rigidbody.velocity.x > 3);
 		Assert.InRange(car.chasis.transform.localEulerAngles.z, 3, 4);
+		Assert.True(Tilt(car) > 0);
+		Assert.True(car.SkidmarkLeft.active && car.SkidmarkRight.active);
 		Assert.InRange(car.target.eulerAngles.y, 2, 3);
 		Assert.Equal(15, Find("frontRightTurn").transform.eulerAngles.y, 0.01);
 		Assert.Equal(15, Find("frontLeftTurn").transform.eulerAngles.y, 0.01);
-		Input.acceleration = new Vector3(-1, 0, 0);
-		Run(1);
+		Run(30, "a");
 		Assert.Equal(-0.2f, car.direction);
+		Input.acceleration = new Vector3(0.1f, 0, 0);
+		Run(1);
+		Assert.Equal(0.1f, car.direction);
 	}
 
 	[Fact]
-	public void GearRisesWhenPitchPassesChangePitchAndFallsOnlyWhileBraking() {
+	public void GearRisesWhenPitchPassesChangePitchAndFallsOnlyWhileBrakingTiltingTheChassis() {
 		Load(1);
 		var car = Player;
 		Run(1);
 		car.aSource.pitch = 1.2f;
-		Run(1);
+		Run(8);
 		Assert.Equal(3, car.gear);
 		Assert.Equal(1.02f, car.changePitch, 0.001);
+		Assert.True(Tilt(car) > 0.6f);
+		Run(10);
+		Assert.True(Tilt(car) < 0.4f);
 		car.aSource.pitch = 0.5f;
 		Run(1);
 		Assert.Equal(3, car.gear);
 		car.aSource.pitch = 0.5f;
-		Touch(1180, 100);
+		Touch(1180, 100, 8);
 		Assert.Equal(2, car.gear);
+		Assert.Equal(1.1f, car.changePitch, 0.001);
+		Assert.InRange(car.aSource.pitch, 1.18f, 1.2f);
 		Assert.Equal(Color.red, car.chasis.renderer.material.GetColor("_IllColor2"));
+		Assert.True(Tilt(car) > 0.8f);
+		Touch(1180, 100, 12);
+		Assert.True(Tilt(car) < 0.6f);
 	}
 
 	[Fact]
@@ -120,9 +134,10 @@ public class JobTests {
 		Touch(1180, 100, 10);
 		Assert.True(car.speed < fast - 5);
 		Assert.True(car.SkidmarkLeft.active && car.SkidmarkRight.active);
+		Assert.True(Tilt(car) > 0.8f);
 		fast = car.speed;
 		Run(2);
-		Assert.False(car.SkidmarkLeft.active);
+		Assert.False(car.SkidmarkLeft.active || car.SkidmarkRight.active);
 		Assert.True(car.speed > fast);
 	}
 
@@ -163,13 +178,17 @@ public class JobTests {
 		Load(1);
 		Run(10);
 		Crash();
+		var loading = Find("loading");
 		Touch(440, 360);
+		Assert.True(loading.active);
 		Assert.Equal(1, Application.loadedLevel);
 		Run(10);
 		Assert.False(Player.crashed);
 		Crash();
 		Assert.True(Player.crashed);
+		loading = Find("loading");
 		Touch(840, 360);
+		Assert.True(loading.active);
 		Assert.Equal("menu", Application.loadedLevelName);
 	}
 
@@ -198,6 +217,7 @@ public class JobTests {
 		Load(1);
 		var spawner = Get<spawnerScript>("spawner");
 		GameObject last = null;
+		var prefabs = new System.Collections.Generic.HashSet<int>();
 		int spawned = 0, lane = spawner.lastPos;
 		float lastTime = Time.time;
 		for (int frame = 0; frame < 500; frame++) {
@@ -210,10 +230,12 @@ public class JobTests {
 			Assert.Equal((float)spawner.xPositions[lane], last.transform.position.x);
 			Assert.Equal(lane < 2, last.transform.localScale.y < 0);
 			Assert.StartsWith("car" + spawner.carRandomizer, last.name);
+			prefabs.Add(spawner.carRandomizer);
 			if (spawned > 1) Assert.InRange(Time.time - lastTime, 0.25f, 3.2f);
 			lastTime = Time.time;
 		}
 		Assert.InRange(spawned, 4, 40);
+		Assert.True(prefabs.Count > 1);
 	}
 
 	[Fact]
@@ -260,23 +282,33 @@ public class JobTests {
 		Run(2, "s", "a");
 		Assert.Equal(-230 / 4.31f, left.motorTorque);
 		Assert.Equal(-10, left.steerAngle);
+		Assert.Equal(-10, right.steerAngle);
 		Assert.Equal("27 MPH", Find("mph").GetComponent<GUIText>().text);
 		Assert.Equal(0.55f, control.engineAudio.volume, 0.001);
 		Assert.Equal(Mathf.Lerp(0.4f, 1.5f, 0.6f), control.engineAudio.pitch, 0.001);
+		foreach (var (speed, pitch) in new[] { (22f, Mathf.Lerp(0.5f, 1.45f, 22 / 30f)), (30f, Mathf.Lerp(0.5f, 1.3f, 0.75f)) }) {
+			control.rigidbody.velocity = new Vector3(0, 0, speed);
+			Run(1);
+			Assert.Equal(pitch, control.engineAudio.pitch, 0.001);
+		}
 		left.rpm = right.rpm = 1000;
 		Run(1);
 		Assert.Equal(1, control.CurrentGear);
 		left.rpm = right.rpm = 100;
 		Run(1);
 		Assert.Equal(1, control.CurrentGear);
-		left.rpm = right.rpm = 300;
+		left.rpm = right.rpm = 3000;
 		Run(1);
-		Assert.Equal(0, control.CurrentGear);
+		Assert.Equal(5, control.CurrentGear);
+		left.rpm = right.rpm = 500;
+		Run(1);
+		Assert.Equal(1, control.CurrentGear);
 		var slip = control.wheelSlipAudio;
 		foreach (var (sideways, playing) in new[] { (0.8f, true), (0.77f, true), (0.75f, false) }) {
 			control.rearWheelCollider.groundHit.sidewaysSlip = sideways;
 			Run(1);
 			Assert.Equal(playing, slip.isPlaying);
+			Assert.Equal(playing ? 0.25f : 0, slip.volume);
 		}
 	}
 
@@ -331,5 +363,6 @@ public class JobTests {
 		Run(1);
 		Screen.SetResolution(1280, 720, true);
 		Assert.Equal(new Vector3(480, 135, 1), hud.localScale);
+		Assert.Equal(new Vector3(1440, 540, 30), hud.localPosition);
 	}
 }
