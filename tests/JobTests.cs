@@ -291,18 +291,12 @@ public class JobTests {
 			Run(1);
 			Assert.Equal(pitch, control.engineAudio.pitch, 0.001);
 		}
-		left.rpm = right.rpm = 1000;
-		Run(1);
-		Assert.Equal(1, control.CurrentGear);
-		left.rpm = right.rpm = 100;
-		Run(1);
-		Assert.Equal(1, control.CurrentGear);
-		left.rpm = right.rpm = 3000;
-		Run(1);
-		Assert.Equal(5, control.CurrentGear);
-		left.rpm = right.rpm = 500;
-		Run(1);
-		Assert.Equal(1, control.CurrentGear);
+		// Up to the first gear under the maximum, kept when none fits, up to the top, down to the highest above the minimum.
+		foreach (var (rpm, gear) in new[] { (1000, 1), (100, 1), (3000, 5), (500, 1) }) {
+			left.rpm = right.rpm = rpm;
+			Run(1);
+			Assert.Equal(gear, control.CurrentGear);
+		}
 		var slip = control.wheelSlipAudio;
 		foreach (var (sideways, playing) in new[] { (0.8f, true), (0.77f, true), (0.75f, false) }) {
 			control.rearWheelCollider.groundHit.sidewaysSlip = sideways;
