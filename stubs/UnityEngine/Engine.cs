@@ -113,9 +113,10 @@ public static class Physics {
 		return hitInfo.collider != null;
 	}
 
-	// One physics step: bodies move by their velocity; boxes of two bodies (a child's box is its
-	// parent's body's) that start to overlap send OnTriggerEnter or OnCollisionEnter; renderers that
-	// were in the main camera's view in z and leave it get OnBecameInvisible.
+	// One physics step: bodies move by their velocity; two boxes that start to overlap, at least one
+	// on a body and not both on the same (a child's box is its parent's body's), send OnTriggerEnter
+	// or OnCollisionEnter; renderers that were in the main camera's view in z and leave it get
+	// OnBecameInvisible.
 	internal static void Step() {
 		foreach (var body in Engine.scene.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(r => r != null))
 			body.position += body.velocity * Engine.step;
