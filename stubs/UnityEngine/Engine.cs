@@ -128,7 +128,8 @@ public static class Physics {
 				Collider a = colliders[i], b = colliders[j];
 				var bodyA = a.attachedRigidbody;
 				if ((bodyA == null && b.attachedRigidbody == null) || bodyA == b.attachedRigidbody || !Overlap(a.bounds, b.bounds)) continue;
-				if (!now.Add((a, b)) || touching.Contains((a, b))) continue;
+				now.Add((a, b));
+				if (touching.Contains((a, b))) continue;
 				if (a.isTrigger || b.isTrigger) {
 					Engine.Send(a.gameObject, "OnTriggerEnter", b);
 					Engine.Send(b.gameObject, "OnTriggerEnter", a);
