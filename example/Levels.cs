@@ -59,8 +59,7 @@ public static class Levels {
 		var spawner = Make("spawner", 0, 0, 150, player.transform).AddComponent<spawnerScript>();
 		spawner.carsList = new GameObject[10];
 		for (int i = 0; i < 10; i++) {
-			var traffic = spawner.carsList[i] = Make("car" + i, 0, 0, 0);
-			Engine.scene.Remove(traffic);  // a prefab is an asset, not part of the scene
+			var traffic = spawner.carsList[i] = Prefab("car" + i);
 			traffic.tag = "otherCar";
 			traffic.layer = 9;
 			traffic.AddComponent<Rigidbody>();
@@ -116,8 +115,7 @@ public static class Levels {
 		control.engineAudio = wheelCar.AddComponent<AudioSource>();
 		control.wheelSlipAudio = wheelCar.AddComponent<AudioSource>();
 		control.mphDisplay = Make("mph", 0, 0, 0).AddComponent<GUIText>();
-		var slip = Make("slip", 0, 0, 0);
-		Engine.scene.Remove(slip);
+		var slip = Prefab("slip");
 		slip.AddComponent<DestroyObject>();
 		var wheels = new WheelCollider[4];
 		string[] wheelNames = { "FrontLeft", "FrontRight", "RearLeft", "RearRight" };
@@ -139,6 +137,13 @@ public static class Levels {
 		var made = new GameObject(name);
 		made.transform.parent = parent;
 		made.transform.localPosition = new Vector3(x, y, z);
+		return made;
+	}
+
+	// A prefab is an asset, not part of the scene: only its copies run.
+	static GameObject Prefab(string name) {
+		var made = new GameObject(name);
+		Engine.scene.Remove(made);
 		return made;
 	}
 
