@@ -23,7 +23,6 @@ public class spawnerScript : MonoBehaviour
     public float Timer;
     public virtual void Update()
     {
-        spawnRate = UnityEngine.Random.Range(0.25f, (float)3);
         if (Time.time > spawnRate + lastSpawn)
         {
             carRandomizer = UnityEngine.Random.Range(0, 10);
@@ -53,6 +52,7 @@ public class spawnerScript : MonoBehaviour
                     newCar.transform.localScale = scale;
                 }
                 lastSpawn = Time.time;
+                spawnRate = UnityEngine.Random.Range(0.25f, (float)3);
                 lastPos = posRandomizer;
             }
         }

@@ -219,7 +219,7 @@ public class JobTests {
 		GameObject last = null;
 		var prefabs = new System.Collections.Generic.HashSet<int>();
 		int spawned = 0, lane = spawner.lastPos;
-		float lastTime = Time.time;
+		float lastTime = Time.time, rate = 0;
 		for (int frame = 0; frame < 500; frame++) {
 			Run(1);
 			if (spawner.newCar == last) continue;
@@ -231,8 +231,9 @@ public class JobTests {
 			Assert.Equal(lane < 2, last.transform.localScale.y < 0);
 			Assert.StartsWith("car" + spawner.carRandomizer, last.name);
 			prefabs.Add(spawner.carRandomizer);
-			if (spawned > 1) Assert.InRange(Time.time - lastTime, 0.25f, 3.2f);
+			if (spawned > 1) Assert.InRange(Time.time - lastTime, rate, 3.2f);
 			lastTime = Time.time;
+			rate = spawner.spawnRate;
 		}
 		Assert.InRange(spawned, 4, 40);
 		Assert.True(prefabs.Count > 1);
