@@ -26,8 +26,7 @@ for (int frame = 1; !Engine.quit && Console.ReadLine() is string line; frame++) 
 	Input.touches = touches.ToArray();
 	Engine.Frame();
 	if (frame % 50 == 0) {
-		var labels = Engine.scene.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<UILabel>()).Where(l => l != null);
-		Console.WriteLine($"{Time.time:F0} s, {Application.loadedLevelName}: " + string.Join(", ", labels.Select(l => $"{l.gameObject.name} {l.text}")));
+		Console.WriteLine($"{Time.time:F0} s, {Application.loadedLevelName}: " + string.Join(", ", Engine.Active<UILabel>().Select(l => $"{l.gameObject.name} {l.text}")));
 	}
 }
 if (Engine.quit) Console.WriteLine("quit");

@@ -58,8 +58,10 @@ public static class Engine {
 			waiting.Add((owner, routine, Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
 	}
 
-	static List<MonoBehaviour> Behaviours() =>
-		scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+	static List<MonoBehaviour> Behaviours() => Active<MonoBehaviour>().ToList();
+
+	// The components of type T on the objects that are active in the scene.
+	public static IEnumerable<T> Active<T>() => scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>());
 
 	// Calls the message by name on each behaviour of the object, as the engine does.
 	internal static void Send(GameObject target, string message, object argument = null) {
@@ -83,8 +85,7 @@ public static class Physics {
 
 	static (int, int) Layers(int a, int b) => (Math.Min(a, b), Math.Max(a, b));
 
-	static List<Collider> Colliders() => Engine.scene.Where(g => g.activeInHierarchy)
-		.SelectMany(g => g.components.OfType<Collider>()).Where(c => !(c is WheelCollider)).ToList();
+	static List<Collider> Colliders() => Engine.Active<Collider>().Where(c => !(c is WheelCollider)).ToList();
 
 	public static bool Raycast(Ray ray, out RaycastHit hitInfo) =>
 		Raycast(ray.origin, ray.direction, out hitInfo, float.PositiveInfinity);
@@ -118,7 +119,7 @@ public static class Physics {
 	// or OnCollisionEnter; renderers that were in the main camera's view in z and leave it get
 	// OnBecameInvisible.
 	internal static void Step() {
-		foreach (var body in Engine.scene.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(r => r != null))
+		foreach (var body in Engine.Active<Rigidbody>())
 			body.position += body.velocity * Engine.step;
 
 		var colliders = Colliders();
@@ -142,7 +143,7 @@ public static class Physics {
 
 		var camera = Camera.main;
 		if (camera == null) return;
-		foreach (var renderer in Engine.scene.Where(g => g.activeInHierarchy).Select(g => g.renderer).Where(r => r != null).ToList()) {
+		foreach (var renderer in Engine.Active<Renderer>().ToList()) {
 			float z = renderer.transform.position.z - camera.transform.position.z;
 			bool visible = z > camera.nearClipPlane && z < camera.farClipPlane;
 			if (renderer.isVisible && !visible) Engine.Send(renderer.gameObject, "OnBecameInvisible");

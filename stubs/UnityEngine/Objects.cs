@@ -173,8 +173,7 @@ public class AnimationState { }
 
 public class Camera : Behaviour {
 	public float nearClipPlane = 0.3f, farClipPlane = 1000;
-	public static Camera main => Engine.scene.Where(g => g.tag == "MainCamera" && g.activeInHierarchy)
-		.Select(g => g.GetComponent<Camera>()).FirstOrDefault();
+	public static Camera main => Engine.Active<Camera>().FirstOrDefault(c => c.gameObject.tag == "MainCamera");
 	// A plain orthographic UI camera: one world unit a pixel, looking along +z.
 	public Ray ScreenPointToRay(Vector3 point) => new Ray(transform.position + new Vector3(point.x, point.y, 0), Vector3.forward);
 }
