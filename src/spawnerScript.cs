@@ -1,5 +1,3 @@
-using System;
-using Boo.Lang;
 using UnityEngine;
 
 [System.Serializable]
@@ -33,7 +31,7 @@ public class spawnerScript : MonoBehaviour
                 {
                     newCar = (GameObject)UnityEngine.Object.Instantiate(carsList[carRandomizer],
                         new Vector3(
-                            Boo.Lang.Runtime.RuntimeServices.UnboxSingle(xPositions[posRandomizer]),
+                            (float)xPositions[posRandomizer],
                             0.150499f,
                             gameObject.transform.position.z),
                         transform.rotation);
@@ -42,17 +40,16 @@ public class spawnerScript : MonoBehaviour
                 {
                     newCar = (GameObject)UnityEngine.Object.Instantiate(carsList[carRandomizer],
                         new Vector3(
-                            Boo.Lang.Runtime.RuntimeServices.UnboxSingle(xPositions[posRandomizer]),
+                            (float)xPositions[posRandomizer],
                             0.150499f,
                             gameObject.transform.position.z),
                         transform.rotation);
-                    var flippedY = -newCar.transform.localScale.y;
                     var scale = newCar.transform.localScale;
-                    scale.y = flippedY;
+                    scale.y = -scale.y;
                     newCar.transform.localScale = scale;
                 }
                 lastSpawn = Time.time;
-                spawnRate = UnityEngine.Random.Range(0.25f, (float)3);
+                spawnRate = UnityEngine.Random.Range(0.25f, 3f);
                 lastPos = posRandomizer;
             }
         }
