@@ -1,11 +1,11 @@
-// One test a job of shared/JOBS.md, on the levels that the example builds, then the rules the jobs rest on.
+// One test for each thing the scripts do, on the levels that the example builds, then the rules they rest on.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests {
+public class GameTests {
 	static void Load(int level) {
 		Engine.levels = Levels.names;
 		Engine.build = Levels.Build;
